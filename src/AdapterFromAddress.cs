@@ -47,12 +47,12 @@ namespace MapRace
             if (row == null) //Look for recycled views
             {
                 //If we don't have a recycled view, inflate from our item layout
-                row = LayoutInflater.From(mContext).Inflate(MapRacePlayer.Resource.Layout.layout_addresses_lv_item, null, false);
+                row = LayoutInflater.From(mContext).Inflate(Resource.Layout.layout_addresses_lv_item, null, false);
             }
 
             // Shows the marker count in brackets only when it is above zero, e.g. "Park (3)\n1
             // Main St".
-            TextView tv = row.FindViewById<TextView>(MapRacePlayer.Resource.Id.address_name);
+            TextView tv = row.FindViewById<TextView>(Resource.Id.address_name);
             tv.Text = mItems[position].Name + (mItems[position].NumOfMarkers > 0 ? " (" + mItems[position].NumOfMarkers.ToString() + ")" : "") + "\n" + mItems[position].Address;
 
             // Lat and Lng must be non-null here, since Trim is called on both. If either is blank,
@@ -60,12 +60,12 @@ namespace MapRace
             // values.
             if (mItems[position].Lat.Trim() != "" && mItems[position].Lng.Trim() != "")
             {
-                tv = row.FindViewById<TextView>(MapRacePlayer.Resource.Id.address_latlng);
+                tv = row.FindViewById<TextView>(Resource.Id.address_latlng);
                 tv.Text = "Lat: " + mItems[position].Lat + "\nLng: " + mItems[position].Lng;
             }
             else
             {
-                tv = row.FindViewById<TextView>(MapRacePlayer.Resource.Id.address_latlng);
+                tv = row.FindViewById<TextView>(Resource.Id.address_latlng);
                 tv.Text = "";
             }
             return row;

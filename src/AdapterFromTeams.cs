@@ -49,7 +49,7 @@ namespace MapRace
             if (row == null) //Look for recycled views
             {
                 //If we don't have a recycled view, inflate from our item layout
-                row = LayoutInflater.From(mContext).Inflate(MapRacePlayer.Resource.Layout.layout_addresses_lv_item, null, false);                
+                row = LayoutInflater.From(mContext).Inflate(Resource.Layout.layout_addresses_lv_item, null, false);                
             }                        
 
             // Builds "1. Team: 3  Found: 2" then the finish line; rank is position plus one.
@@ -79,9 +79,9 @@ namespace MapRace
 
             // The address item layout is reused here; its name field carries the summary and its
             // lat/lng field the player names.
-            TextView tv = row.FindViewById<TextView>(MapRacePlayer.Resource.Id.address_name);
+            TextView tv = row.FindViewById<TextView>(Resource.Id.address_name);
             tv.Text = ss;
-            tv = row.FindViewById<TextView>(MapRacePlayer.Resource.Id.address_latlng);
+            tv = row.FindViewById<TextView>(Resource.Id.address_latlng);
             tv.Text = names;
             return row;
         }

@@ -14,7 +14,7 @@ namespace MapRace
     {
         private const string AccountName = "<account-name>";
         private const string AccountKey = "<account-key>";
-        private const string ConnectionString = "DefaultEndpointsProtocol=https;AccountName=<account-name>;AccountKey=<account-key>;EndpointSuffix=core.windows.net";
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("MAPRACE_STORAGE_CONNECTION_STRING") ?? "DefaultEndpointsProtocol=https;AccountName=<account-name>;AccountKey=<account-key>;EndpointSuffix=core.windows.net";
         private static CloudStorageAccount storageAccount;
         private static CloudBlobClient blobClient;
         private static CloudBlobContainer container;

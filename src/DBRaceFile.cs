@@ -63,7 +63,7 @@ namespace MapRace
             // by the Insert/Update methods.
             cmd.CommandText = "CREATE TABLE " + dbTableRace + " (ID INTEGER PRIMARY KEY AUTOINCREMENT, Name ntext, PlayerPW ntext, SupervisorPW ntext, "
                 + "NumOfTeams integer, NumOfMarkers integer, TimeLimit double, Units ntext, ZoomLevel1 double, ZoomLevel2 double, " 
-                + "StartTime datetime, EndTime datetime, CanSave integer, RndSeq integer, CurrentMarker integer, Resolution integer, DateCreated datetime);";
+                + "StartTime datetime, EndTime datetime, CanSave integer, RndSeq integer, CurrentMarker integer, Resolution integer, DateCreated datetime, DistanceUnits integer);";
             cmd.ExecuteNonQuery();
 
             connection.Close();
@@ -1144,7 +1144,7 @@ namespace MapRace
 
             // Numbers are written through ToString, booleans as 1/0, and dates as quoted text,
             // matching how GetRace parses them back.
-            insertCommand.CommandText = "INSERT INTO " + dbTableRace + " (Name, PlayerPW, SupervisorPW, NumOfTeams, NumOfMarkers, TimeLimit, Units, ZoomLevel1, ZoomLevel2, StartTime, EndTime, CanSave, RndSeq, CurrentMarker, Resolution, DateCreated) VALUES " +
+            insertCommand.CommandText = "INSERT INTO " + dbTableRace + " (Name, PlayerPW, SupervisorPW, NumOfTeams, NumOfMarkers, TimeLimit, Units, ZoomLevel1, ZoomLevel2, StartTime, EndTime, CanSave, RndSeq, CurrentMarker, Resolution, DateCreated, DistanceUnits) VALUES " +
                 "(@Name, " +
                 "@PlayerPW, " +
                 "@SupervisorPW, " +
@@ -1160,7 +1160,8 @@ namespace MapRace
                 ( r.RndSeq ? "1" : "0" ) + ", " +
                 r.CurrentMarker.ToString() + ", " +
                 r.Resolution.ToString() + ", " +
-                "'" + dc + "');";
+                "'" + dc + "', " +
+                r.DistanceUnits.ToString() + ");";
             insertCommand.Parameters.AddWithValue("@Name", r.Name.Trim());
             insertCommand.Parameters.AddWithValue("@PlayerPW", r.PlayerPW.Trim());
             insertCommand.Parameters.AddWithValue("@SupervisorPW", r.SupervisorPW.Trim());
@@ -1259,7 +1260,8 @@ namespace MapRace
                 "RndSeq = " + ( r.RndSeq ? "1" : "0" ) + ", " +
                 "CurrentMarker = " + r.CurrentMarker.ToString() + ", " +
                 "Resolution = " + r.Resolution.ToString() + ", " +
-                "DateCreated = '" + dc + "' WHERE ID = " + r.Id + ";"; 
+                "DateCreated = '" + dc + "', " +
+                "DistanceUnits = " + r.DistanceUnits.ToString() + " WHERE ID = " + r.Id + ";"; 
             cmd.Parameters.AddWithValue("@Name", r.Name.Trim());
             cmd.Parameters.AddWithValue("@PlayerPW", r.PlayerPW.Trim());
             cmd.Parameters.AddWithValue("@SupervisorPW", r.SupervisorPW.Trim());

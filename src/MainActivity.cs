@@ -357,6 +357,7 @@ namespace MapRace
                     }
                     else
                     {
+                        ShowPlayerDialog();
                         ShowAlert("No Race to download!  Check your typing and try again");
                     }
                 }
@@ -1203,7 +1204,7 @@ namespace MapRace
                         // an empty password as monitor mode.
                         mSupervisor.SupervisorPW = (creator.IsCreator) ? creator.Password : "";
                         mSupervisor.PlayerPW = race.PlayerPW;
-                        mSupervisor.TimeLimit = race.TimeLimit;
+                        mSupervisor.TimeLimit = (float)race.TimeLimit;
                         mSupervisor.TimeUnits = race.Units;
                         mSupervisor.DateCreated = race.DateCreated;
                         mSupervisor.NumOfTeams = race.NumOfTeams;
@@ -1283,6 +1284,7 @@ namespace MapRace
             mDlgArgs.Marker = GetMarker(e.Index);
             mDlgArgs.Address = e.Address;
             mDlgArgs.Name = e.Name;
+            GoogleGeoCoder.name = e.Name;
             /*
              * rules for Google Address and lat/lon
              * 1. If there is no name - then update the Marker with the GoogleAddress we get
@@ -1571,7 +1573,7 @@ namespace MapRace
         /// </summary>
         private async void GetLatLngFromAddressAndMoveMarker()
         {
-            string url = "https://maps.googleapis.com/maps/api/geocode/json";
+            string url = Environment.GetEnvironmentVariable("MAPRACE_GEOCODE_URL") ?? "https://maps.googleapis.com/maps/api/geocode/json";
             string address = "address=" + string.Format("{0}", GoogleGeoCoder.address);
             string key = "key=" + string.Format("{0}", "YOUR_GOOGLE_GEOCODING_API_KEY");
             string uri = url + "?" + address + "&" + key;
@@ -1959,7 +1961,7 @@ namespace MapRace
                 }
                 return false;
             }
-            catch (S3Exception)
+            catch (Exception)
             {
                 return false;
             }
@@ -1987,8 +1989,7 @@ namespace MapRace
             S3 s3 = new S3(S3AccessKey, S3SecretKey);
             try
             {
-                await Azure.DoesContainerExist(Global.GetRaceName(racename, passwd));
-                return true;
+                return await Azure.DoesContainerExist(Global.GetRaceName(racename, passwd));
             }
             catch (Exception)
             {
@@ -2328,6 +2329,7 @@ namespace MapRace
 
         private void lblTeam_OnClick(object sender, EventArgs eventArgs)
         {
+            ShowTeamInfoDialog();
         }
 
         private void lblFound_OnClick(object sender, EventArgs eventArgs)

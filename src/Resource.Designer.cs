@@ -298,6 +298,12 @@ namespace MapRace {
 		
 		public partial class Id {
 			
+			// aapt resource value: 0x7f080059
+			public const int address_latlng = 2131230809;
+			
+			// aapt resource value: 0x7f08005a
+			public const int address_name = 2131230810;
+			
 			// aapt resource value: 0x7f080005
 			public const int adjust_height = 2131230725;
 			
@@ -343,6 +349,9 @@ namespace MapRace {
 			// aapt resource value: 0x7f08001f
 			public const int btnDelete = 2131230751;
 			
+			// aapt resource value: 0x7f08005b
+			public const int btnDownloadRace = 2131230811;
+			
 			// aapt resource value: 0x7f080034
 			public const int btnFollowMe = 2131230772;
 			
@@ -361,8 +370,23 @@ namespace MapRace {
 			// aapt resource value: 0x7f08003c
 			public const int btnJoinRace = 2131230780;
 			
+			// aapt resource value: 0x7f08005c
+			public const int btnM1 = 2131230812;
+			
+			// aapt resource value: 0x7f08005d
+			public const int btnM2 = 2131230813;
+			
+			// aapt resource value: 0x7f08005e
+			public const int btnM3 = 2131230814;
+			
+			// aapt resource value: 0x7f08005f
+			public const int btnM4 = 2131230815;
+			
 			// aapt resource value: 0x7f080008
 			public const int btnMarker = 2131230728;
+			
+			// aapt resource value: 0x7f080060
+			public const int btnME = 2131230816;
 			
 			// aapt resource value: 0x7f080033
 			public const int btnMoreOptions = 2131230771;
@@ -388,6 +412,9 @@ namespace MapRace {
 			// aapt resource value: 0x7f080036
 			public const int btnSelectRace = 2131230774;
 			
+			// aapt resource value: 0x7f080061
+			public const int btnStartRace = 2131230817;
+			
 			// aapt resource value: 0x7f080017
 			public const int btnUpdate = 2131230743;
 			
@@ -396,6 +423,24 @@ namespace MapRace {
 			
 			// aapt resource value: 0x7f080048
 			public const int btnZoom2 = 2131230792;
+			
+			// aapt resource value: 0x7f080062
+			public const int buttonCancel = 2131230818;
+			
+			// aapt resource value: 0x7f080063
+			public const int buttonClose = 2131230819;
+			
+			// aapt resource value: 0x7f080064
+			public const int buttonGoto = 2131230820;
+			
+			// aapt resource value: 0x7f080065
+			public const int buttonOK = 2131230821;
+			
+			// aapt resource value: 0x7f080066
+			public const int buttonOk = 2131230822;
+			
+			// aapt resource value: 0x7f080067
+			public const int buttonRemove = 2131230823;
 			
 			// aapt resource value: 0x7f08003b
 			public const int checkBox1 = 2131230779;
@@ -417,6 +462,9 @@ namespace MapRace {
 			
 			// aapt resource value: 0x7f080007
 			public const int editComment = 2131230727;
+			
+			// aapt resource value: 0x7f080068
+			public const int editLastName = 2131230824;
 			
 			// aapt resource value: 0x7f08001b
 			public const int editLatitude = 2131230747;
@@ -451,8 +499,14 @@ namespace MapRace {
 			// aapt resource value: 0x7f080038
 			public const int editYourName = 2131230776;
 			
+			// aapt resource value: 0x7f080069
+			public const int foundText = 2131230825;
+			
 			// aapt resource value: 0x7f080000
 			public const int hybrid = 2131230720;
+			
+			// aapt resource value: 0x7f08006a
+			public const int lblMessage = 2131230826;
 			
 			// aapt resource value: 0x7f080021
 			public const int listView1 = 2131230753;
@@ -463,8 +517,17 @@ namespace MapRace {
 			// aapt resource value: 0x7f08004e
 			public const int location_text = 2131230798;
 			
+			// aapt resource value: 0x7f08006b
+			public const int locationText = 2131230827;
+			
 			// aapt resource value: 0x7f08004d
 			public const int map = 2131230797;
+			
+			// aapt resource value: 0x7f08006c
+			public const int map_fragment = 2131230828;
+			
+			// aapt resource value: 0x7f08006d
+			public const int modeText = 2131230829;
 			
 			// aapt resource value: 0x7f080001
 			public const int none = 2131230721;
@@ -511,8 +574,26 @@ namespace MapRace {
 			// aapt resource value: 0x7f080057
 			public const int pin4 = 2131230807;
 			
+			// aapt resource value: 0x7f08006e
+			public const int radioFeet = 2131230830;
+			
 			// aapt resource value: 0x7f080026
 			public const int radioGroup1 = 2131230758;
+			
+			// aapt resource value: 0x7f08006f
+			public const int radioKm = 2131230831;
+			
+			// aapt resource value: 0x7f080070
+			public const int radioMeters = 2131230832;
+			
+			// aapt resource value: 0x7f080071
+			public const int radioMiles = 2131230833;
+			
+			// aapt resource value: 0x7f080072
+			public const int radioYards = 2131230834;
+			
+			// aapt resource value: 0x7f080073
+			public const int remainingText = 2131230835;
 			
 			// aapt resource value: 0x7f080003
 			public const int satellite = 2131230723;
@@ -526,8 +607,17 @@ namespace MapRace {
 			// aapt resource value: 0x7f08003d
 			public const int svRules = 2131230781;
 			
+			// aapt resource value: 0x7f080074
+			public const int teamText = 2131230836;
+			
 			// aapt resource value: 0x7f080004
 			public const int terrain = 2131230724;
+			
+			// aapt resource value: 0x7f080075
+			public const int textStatus = 2131230837;
+			
+			// aapt resource value: 0x7f080076
+			public const int txtComment = 2131230838;
 			
 			// aapt resource value: 0x7f080052
 			public const int txtFound = 2131230802;
@@ -565,6 +655,9 @@ namespace MapRace {
 			// aapt resource value: 0x7f080050
 			public const int units_text = 2131230800;
 			
+			// aapt resource value: 0x7f080077
+			public const int unitsText = 2131230839;
+
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -587,6 +680,12 @@ namespace MapRace {
 		}
 		
 		public partial class Layout {
+			
+			// aapt resource value: 0x7f030015
+			public const int commentremove = 2130903061;
+			
+			// aapt resource value: 0x7f030016
+			public const int confirmdialog = 2130903062;
 			
 			// aapt resource value: 0x7f030000
 			public const int dlgCommentRemove = 2130903040;
@@ -645,12 +744,18 @@ namespace MapRace {
 			// aapt resource value: 0x7f030012
 			public const int FromListRow = 2130903058;
 			
+			// aapt resource value: 0x7f030017
+			public const int layout_addresses_lv_item = 2130903063;
+			
 			// aapt resource value: 0x7f030013
 			public const int LoadingOverlay = 2130903059;
 			
 			// aapt resource value: 0x7f030014
 			public const int Main = 2130903060;
 			
+			// aapt resource value: 0x7f030018
+			public const int message = 2130903064;
+
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -663,6 +768,9 @@ namespace MapRace {
 			
 			// aapt resource value: 0x7f040023
 			public const int ApplicationName = 2130968611;
+			
+			// aapt resource value: 0x7f040098
+			public const int commentremove = 2130968728;
 			
 			// aapt resource value: 0x7f040022
 			public const int Hello = 2130968610;
@@ -873,6 +981,9 @@ namespace MapRace {
 			
 			// aapt resource value: 0x7f040024
 			public const int library_name = 2130968612;
+			
+			// aapt resource value: 0x7f040099
+			public const int Location_unavailable = 2130968729;
 			
 			// aapt resource value: 0x7f04005f
 			public const int msg_cantfindcurrentlocation = 2130968671;
@@ -1117,6 +1228,9 @@ namespace MapRace {
 			// aapt resource value: 0x7f040088
 			public const int txt_units_yds = 2130968712;
 			
+			// aapt resource value: 0x7f04009a
+			public const int unitstitle = 2130968730;
+
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Util;
-using GeoRace.Common;
 using Android.Graphics;
 
 namespace MapRace

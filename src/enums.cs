@@ -23,7 +23,7 @@ namespace MapRace
     public enum eMarkerType
     {
         /// <summary>
-        /// Values run 0 to 9 in declared order, so PIN1 through PIN4 are 0 to 3.
+        /// Values run 0 to 10 in declared order, so PIN1 through PIN4 are 0 to 3.
         /// </summary>
         PIN1 = 0,
         PIN2,
@@ -35,6 +35,7 @@ namespace MapRace
         TEAM,
         CURRENT,
         NONE,
+        GOTO,
     }
 
     public enum eDimType
