@@ -134,7 +134,7 @@ static class Program
                     Need(2);
                     View tv = Shown(FindById(w[1]));
                     if (!(tv is TextView)) throw new Refused(w[1] + " is not a text view");
-                    ((TextView)tv).Text = line.Split(new[] { ' ' }, 3).Length > 2 ? line.Split(new[] { ' ' }, 3)[2] : "";
+                    ((TextView)tv).Text = Rest(2);
                     break;
                 case "check":
                     Need(2);
@@ -145,7 +145,7 @@ static class Program
                 case "longitem":
                     Need(3);
                     if (!(Shown(FindById(w[1])) is ListView lv)) throw new Refused(w[1] + " is not a list view");
-                    int n = int.Parse(w[2], CultureInfo.InvariantCulture);
+                    int n = (int)Number(w[2]);
                     if (lv.Adapter == null || n < 0 || n >= lv.Adapter.Count) throw new Refused("no item " + n + " in " + w[1]);
                     if (w[0] == "item") lv.PerformItemClick(n); else lv.PerformItemLongClick(n);
                     break;
@@ -179,12 +179,11 @@ static class Program
                     if (activity.Dialogs.Count == 0) throw new Refused("no dialog to go back from");
                     activity.Dialogs.RemoveAt(activity.Dialogs.Count - 1);
                     break;
-                case "wait": throw new Refused("bad number: " + line);
+                case "wait": throw new Refused("bad number: " + Rest(1));
                 default: throw new Refused("unknown command: " + w[0]);
             }
         }
         catch (Refused e) { Device.Print("error: " + e.Message); }
-        catch (FormatException) { Device.Print("error: bad number: " + line); }
     }
 
     // ---- finding things on the screen: the top dialog first, then the ones below, then the activity
@@ -234,8 +233,10 @@ static class Program
     static Marker FindMarker(string id) =>
         Map().Markers.FirstOrDefault(m => m.Id == id && !m.Removed) ?? throw new Refused("no marker " + id);
 
-    static LatLng Point(string lat, string lng) =>
-        new LatLng(double.Parse(lat, NumberStyles.Float, CultureInfo.InvariantCulture), double.Parse(lng, NumberStyles.Float, CultureInfo.InvariantCulture));
+    static double Number(string s) =>
+        double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : throw new Refused("bad number: " + s);
+
+    static LatLng Point(string lat, string lng) => new LatLng(Number(lat), Number(lng));
 
     // ---- the screen
 
