@@ -630,6 +630,9 @@ namespace MapRace
 
         public DBRace GetRace()
         {
+            // no race file, no race: opening a missing file would make an empty one
+            if (!DoesDataBaseExist())
+                return null;
             SqliteConnection conn = new SqliteConnection(this.GetConnectionStr());
             conn.Open();
 
