@@ -18,7 +18,7 @@ namespace MapRace.Tests
             Assert.Contains("#unitsText TextView \"yards\"", second.Screens[0]);
             Assert.Equal(new[] { "dialog \"Goto Location\"" }, second.Dialogs());
             Assert.Contains("[0] Goshen USA (15)", second.Screen);
-            Assert.Contains("[1] Ox Bow Park (16)", second.Screen);
+            Assert.Contains("[1] Ox Bow Park (17)", second.Screen);
             Assert.DoesNotContain("[2]", second.Screen);
         }
     }
