@@ -21,7 +21,7 @@ namespace MapRace.Tests
                 "longclick btnME", "click Select Course", "item listView1 2", "screen",
                 "longclick btnME", "click Select Course", "longitem listView1 1", "screen", "click OK", "screen");
             Assert.Equal(new[] { "41.600000,-85.900000 hue=120", "41.610000,-85.910000 hue=120" },
-                run.Markers(0).Select(m => m.Split(' ')[4] + " " + m.Split(' ')[5]));
+                run.Markers(0).Select(m => m.Split(' ')[5] + " " + m.Split(' ')[6]));
             Assert.Contains("\"15\"", run.View("txtZoom1", 1));
             Assert.Contains("\"11\"", run.View("txtZoom2", 1));
             Assert.Contains("\"My Course\"", run.View("editName", 1));
