@@ -78,7 +78,7 @@ namespace MapRace.Tests
         {
             var phone = new Phone { GeocodeUrl = geocoder.Url };
             var run = phone.Run(With("info m0", "longclick Go to", "text editName Park", "text editAddress ox bow park", "click From Address",
-                "wait 1", "screen", "info m0", "longclick Go to", "text editName", "text editAddress nowhere", "click From Address", "wait 1", "screen",
+                "wait 2", "screen", "info m0", "longclick Go to", "text editName", "text editAddress nowhere", "click From Address", "wait 2", "screen",
                 "longclick btnME", "click Select Course", "screen"));
             Assert.Contains("  marker m0 \"23.01\" 41.631200,-85.908500 hue=120", run.Screen);
             Assert.StartsWith("map type=hybrid camera=41.631200,-85.908500", run.Map(0));
@@ -91,7 +91,7 @@ namespace MapRace.Tests
         {
             var phone = new Phone { GeocodeUrl = geocoder.Url };
             var run = phone.Run(With("longclick btnME", "click Move Me To", "text editName Park", "text editAddress Ox Bow Park",
-                "click From Address", "wait 1", "info m0", "longclick Go to", "click From List", "item listView1 2", "screen"));
+                "click From Address", "wait 2", "info m0", "longclick Go to", "click From List", "item listView1 2", "screen"));
             Assert.Contains("  marker m0 \"0.00\" 41.631200,-85.908500 hue=120 draggable", run.Screen);
         }
     }

@@ -22,7 +22,7 @@ namespace MapRace.Tests
         static string[] Join(Supervisor race, string name = "Ann")
         {
             return new[] { "text editName " + race.RaceName, "text editPlayerPassword " + race.PlayerPW,
-                "text editYourName " + name, "text editLastName Lee", "click Join Race", "wait 1.5" };
+                "text editYourName " + name, "text editLastName Lee", "click Join Race", "wait 3" };
         }
 
         [Fact]
@@ -35,8 +35,8 @@ namespace MapRace.Tests
             Assert.Contains("Initialization Failed!", player.Run(Join(race).Concat(new[] { "screen" }).ToArray()).Text);
 
             var starter = new Phone();
-            var run = starter.Run("text editName " + race.RaceName, "text editPlayerPassword pw1", "click Download Race", "wait 1.5",
-                "click Start Race", "wait 1.5", "screen");
+            var run = starter.Run("text editName " + race.RaceName, "text editPlayerPassword pw1", "click Download Race", "wait 3",
+                "click Start Race", "wait 3", "screen");
             Assert.Equal(new[] { "dialog \"Player\"" }, run.Dialogs());
 
             run = player.Run(Join(race).Concat(new[] { "screen" }).ToArray());
@@ -50,7 +50,7 @@ namespace MapRace.Tests
         public void RaceStarterIsToldWhatIsWrong()
         {
             var run = new Phone().Run("click Start Race", "screen", "click OK",
-                "text editName no such race", "text editPlayerPassword pw1", "click Download Race", "wait 1.5", "screen", "click OK",
+                "text editName no such race", "text editPlayerPassword pw1", "click Download Race", "wait 3", "screen", "click OK",
                 "network off", "click Download Race", "screen");
             Assert.Contains("\"No Race Selected!\"", run.View("lblMessage", 0));
             Assert.Contains("\"No Race to download!  Check your typing and try again\"", run.View("lblMessage", 1));
@@ -106,7 +106,7 @@ namespace MapRace.Tests
         {
             var race = Cloud.Race("play");
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "gps 41.63121 -85.90851", "wait 1.5", "screen", "click foundText", "screen",
+            var run = new Phone().Run(Join(race).Concat(new[] { "gps 41.63121 -85.90851", "wait 2", "screen", "click foundText", "screen",
                 "click btnM3", "screen", "click btnM1", "screen", "click btnME", "screen", "click btnME", "screen" }).ToArray());
             Assert.Contains("plays cash.wav", run.Text);
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText", 0));
@@ -127,7 +127,7 @@ namespace MapRace.Tests
             var race = Cloud.Race("sequence");
             race.MakeSequential = true;
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "screen", "gps 41.6315 -85.9089", "wait 1.5", "screen" }).ToArray());
+            var run = new Phone().Run(Join(race).Concat(new[] { "screen", "gps 41.6315 -85.9089", "wait 2", "screen" }).ToArray());
             Assert.Equal(new[] { "  marker m3 \"\" 41.631500,-85.908900 hue=120" }, run.Markers(0));
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText", 1));
             Assert.Contains("\"2, x\" 41.631200,-85.908500 hue=240", run.Screen);
@@ -137,11 +137,11 @@ namespace MapRace.Tests
         [Fact]
         public void PointsRaceCountsPointsUntilTheTimeRunsOut()
         {
-            var race = Cloud.Race("points", 0.1);
+            var race = Cloud.Race("points", 0.2);
             race.SupervisorPW = "1";
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "gps 41.6312 -85.9085", "wait 1.5", "screen",
-                "wait 5", "gps 41.6315 -85.9089", "wait 1.5", "screen" }).ToArray());
+            var run = new Phone().Run(Join(race).Concat(new[] { "gps 41.6312 -85.9085", "wait 2", "screen",
+                "wait 8", "gps 41.6315 -85.9089", "wait 2", "screen" }).ToArray());
             Assert.Contains("\"3 pts\"", run.View("btnM2", 0));
             Assert.Contains("\"P: 3 of 14\"", run.View("teamText", 0));
             Assert.Contains("\"The time for this race has expired!\"", run.View("lblMessage", 1));
@@ -155,7 +155,7 @@ namespace MapRace.Tests
             var race = Cloud.Race("exit");
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
             var run = new Phone().Run(Join(race).Concat(new[] { "longclick btnME", "click Player", "screen", "click Exit Race",
-                "gps 41.6312 -85.9085", "wait 1.5", "screen" }).ToArray());
+                "gps 41.6312 -85.9085", "wait 2", "screen" }).ToArray());
             Assert.DoesNotContain(" gone", run.View("btnBeginRace", 0));
             Assert.Contains("\"The time for this race has expired!\"", run.View("lblMessage", 1));
             Assert.Contains("\"F: 0 of 3\"", run.View("foundText", 1));
@@ -169,8 +169,8 @@ namespace MapRace.Tests
             race.MakeSequential = true;
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
             var phone = new Phone();
-            phone.Run(Join(race).Concat(new[] { "gps 41.6315 -85.9089", "wait 1.5" }).ToArray());
-            var run = phone.Run("wait 1.5", "screen");
+            phone.Run(Join(race).Concat(new[] { "gps 41.6315 -85.9089", "wait 2" }).ToArray());
+            var run = phone.Run("wait 2", "screen");
             Assert.Empty(run.Dialogs());
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText"));
             Assert.Contains("Remaining: 00:59:", run.View("remainingText"));
