@@ -15,6 +15,7 @@ namespace MapRace.Tests
     {
         public readonly string Home = Path.Combine(Path.GetTempPath(), "maprace-" + Guid.NewGuid().ToString("N"));
         public string GeocodeUrl = "http://127.0.0.1:9/none";
+        public string Storage = "UseDevelopmentStorage=true";
 
         public Phone()
         {
@@ -37,7 +38,7 @@ namespace MapRace.Tests
                 RedirectStandardError = true,
             };
             psi.EnvironmentVariables["HOME"] = Home;
-            psi.EnvironmentVariables["MAPRACE_STORAGE_CONNECTION_STRING"] = "UseDevelopmentStorage=true";
+            psi.EnvironmentVariables["MAPRACE_STORAGE_CONNECTION_STRING"] = Storage;
             psi.EnvironmentVariables["MAPRACE_GEOCODE_URL"] = GeocodeUrl;
             using (Process p = Process.Start(psi))
             {

@@ -58,6 +58,20 @@ namespace MapRace.Tests
         }
 
         [Fact]
+        public void AFailedUploadOfTheStartedRaceIsShown()
+        {
+            var race = Cloud.Race("upload");
+            Cloud.Upload(race, ThreeMarkers());
+            var starter = new Phone();
+            starter.Run("text editName " + race.RaceName, "text editPlayerPassword pw1", "click Download Race", "wait 3");
+            // storage that refuses this device's key
+            starter.Storage = "DefaultEndpointsProtocol=http;AccountName=devstoreaccount1;AccountKey=AAAA;"
+                + "BlobEndpoint=http://127.0.0.1:10000/devstoreaccount1;";
+            var run = starter.Run("longclick btnME", "click Player", "click Start Race", "wait 3", "screen");
+            Assert.Contains("\"Error Uploading Race!\"", run.View("lblMessage"));
+        }
+
+        [Fact]
         public void JoinShufflesTheCommentsOfARandomSequenceRace()
         {
             var race = Cloud.Race("shuffle");
