@@ -76,31 +76,33 @@ namespace MapRace.Tests
 
         public string Screen { get { return Screens.Last(); } }
 
+        // the lines of screen n, the last one when n is negative
+        string[] Lines(int screen)
+        {
+            return (screen < 0 ? Screen : Screens[screen]).Split('\n');
+        }
+
         /// <summary>
         /// The line of view #id on the last screen; a dialog on top wins over what is under it.
         /// </summary>
         public string View(string id, int screen = -1)
         {
-            string s = screen < 0 ? Screen : Screens[screen];
-            return s.Split('\n').LastOrDefault(l => l.TrimStart().StartsWith("#" + id + " ")) ?? "";
+            return Lines(screen).LastOrDefault(l => l.TrimStart().StartsWith("#" + id + " ")) ?? "";
         }
 
         public List<string> Markers(int screen = -1)
         {
-            string s = screen < 0 ? Screen : Screens[screen];
-            return s.Split('\n').Where(l => l.StartsWith("  marker ")).ToList();
+            return Lines(screen).Where(l => l.StartsWith("  marker ")).ToList();
         }
 
         public string Map(int screen = -1)
         {
-            string s = screen < 0 ? Screen : Screens[screen];
-            return s.Split('\n').FirstOrDefault(l => l.StartsWith("map ")) ?? "";
+            return Lines(screen).FirstOrDefault(l => l.StartsWith("map ")) ?? "";
         }
 
         public List<string> Dialogs(int screen = -1)
         {
-            string s = screen < 0 ? Screen : Screens[screen];
-            return s.Split('\n').Where(l => l.StartsWith("dialog ")).ToList();
+            return Lines(screen).Where(l => l.StartsWith("dialog ")).ToList();
         }
     }
 }
