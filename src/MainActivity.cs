@@ -330,6 +330,7 @@ namespace MapRace
 
                     if (await CheckIfRaceExists(e.Player.RaceName, e.Player.Password))
                     {
+                        dbrace.DeleteDataBase();
                         await DownloadRace(e.Player.RaceName, e.Player.Password);
                     }
                     else

@@ -34,8 +34,12 @@ namespace MapRace.Tests
             // not started yet: its time has run out since the start of time
             Assert.Contains("Initialization Failed!", player.Run(Join(race).Concat(new[] { "screen" }).ToArray()).Text);
 
+            // the starter starts another race first, then this one on the same phone
+            var first = Cloud.Race("first");
+            Cloud.Upload(first, ThreeMarkers());
             var starter = new Phone();
-            var run = starter.Run("text editName " + race.RaceName, "text editPlayerPassword pw1", "click Download Race", "wait 3",
+            var run = starter.Run("text editName " + first.RaceName, "text editPlayerPassword pw1", "click Download Race", "wait 3",
+                "click Start Race", "wait 3", "text editName " + race.RaceName, "click Download Race", "wait 3",
                 "click Start Race", "wait 3", "screen");
             Assert.Equal(new[] { "dialog \"Player\"" }, run.Dialogs());
 
