@@ -19,10 +19,11 @@ namespace MapRace.Tests
             };
         }
 
-        static string[] Join(Supervisor race, string name = "Ann")
+        // Ann Lee joins the race, then the phone goes on with the commands given
+        static string[] Join(Supervisor race, params string[] then)
         {
             return new[] { "text editName " + race.RaceName, "text editPlayerPassword " + race.PlayerPW,
-                "text editYourName " + name, "text editLastName Lee", "click Join Race", "wait 3" };
+                "text editYourName Ann", "text editLastName Lee", "click Join Race", "wait 3" }.Concat(then).ToArray();
         }
 
         [Fact]
@@ -32,7 +33,7 @@ namespace MapRace.Tests
             Cloud.Upload(race, ThreeMarkers());
             var player = new Phone();
             // not started yet: its time has run out since the start of time
-            Assert.Contains("Initialization Failed!", player.Run(Join(race).Concat(new[] { "screen" }).ToArray()).Text);
+            Assert.Contains("Initialization Failed!", player.Run(Join(race, "screen")).Text);
 
             // the starter starts another race first, then this one on the same phone
             var first = Cloud.Race("first");
@@ -43,7 +44,7 @@ namespace MapRace.Tests
                 "click Start Race", "wait 3", "screen");
             Assert.Equal(new[] { "dialog \"Player\"" }, run.Dialogs());
 
-            run = player.Run(Join(race).Concat(new[] { "screen" }).ToArray());
+            run = player.Run(Join(race, "screen"));
             Assert.Contains("plays trumpet.wav", run.Text);
             Assert.Contains("\"F: 0 of 3\"", run.View("foundText"));
             Assert.Equal(3, run.Markers().Count);
@@ -83,7 +84,7 @@ namespace MapRace.Tests
             var markers = Enumerable.Range(0, 8).Select(i => Cloud.Marker(41.63 + i * 0.001, -85.90, eMarkerType.PIN1, "c" + i)).ToList();
             Cloud.Upload(race, markers, DateTime.Now);
             var phone = new Phone();
-            var run = phone.Run(Join(race).Concat(new[] { "screen" }).ToArray());
+            var run = phone.Run(Join(race, "screen"));
             Assert.Equal(8, run.Markers().Count);
             Assert.Contains("Remaining: 00:59:", run.View("remainingText"));
 
@@ -108,9 +109,9 @@ namespace MapRace.Tests
             var expired = Cloud.Race("expired");
             Cloud.Upload(expired, ThreeMarkers(), DateTime.Now.AddHours(-2));
             var phone = new Phone();
-            var run = phone.Run(Join(Cloud.Race("unknown")).Concat(new[] { "screen", "click OK" })
-                .Concat(Join(expired)).Concat(new[] { "screen", "click OK", "longclick btnME", "click Player", "network off" })
-                .Concat(Join(expired)).Concat(new[] { "screen" }).ToArray());
+            var run = phone.Run(Join(Cloud.Race("unknown"), "screen", "click OK")
+                .Concat(Join(expired, "screen", "click OK", "longclick btnME", "click Player", "network off"))
+                .Concat(Join(expired, "screen")).ToArray());
             Assert.Contains("\"No Race to download!  Check your typing and try again\"", run.View("lblMessage", 0));
             Assert.Equal("dialog \"Player\"", run.Dialogs(0)[0]);
             Assert.Contains("\"Initialization Failed!\"", run.View("lblMessage", 1));
@@ -124,8 +125,8 @@ namespace MapRace.Tests
         {
             var race = Cloud.Race("play");
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "gps 41.63121 -85.90851", "wait 2", "screen", "click foundText", "screen",
-                "click btnM3", "screen", "click btnM1", "screen", "click btnME", "screen", "click btnME", "screen" }).ToArray());
+            var run = new Phone().Run(Join(race, "gps 41.63121 -85.90851", "wait 2", "screen", "click foundText", "screen",
+                "click btnM3", "screen", "click btnM1", "screen", "click btnME", "screen", "click btnME", "screen"));
             Assert.Contains("plays cash.wav", run.Text);
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText", 0));
             Assert.DoesNotContain("41.631200,-85.908500 hue=240", run.Screens[0]);
@@ -145,7 +146,7 @@ namespace MapRace.Tests
             var race = Cloud.Race("sequence");
             race.MakeSequential = true;
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "screen", "gps 41.6315 -85.9089", "wait 2", "screen" }).ToArray());
+            var run = new Phone().Run(Join(race, "screen", "gps 41.6315 -85.9089", "wait 2", "screen"));
             Assert.Equal(new[] { "  marker m3 \"\" 41.631500,-85.908900 hue=120" }, run.Markers(0));
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText", 1));
             Assert.Contains("\"2, x\" 41.631200,-85.908500 hue=240", run.Screen);
@@ -158,8 +159,8 @@ namespace MapRace.Tests
             var race = Cloud.Race("points", 0.2);
             race.SupervisorPW = "1";
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "gps 41.6312 -85.9085", "wait 2", "screen",
-                "wait 8", "gps 41.6315 -85.9089", "wait 2", "screen" }).ToArray());
+            var run = new Phone().Run(Join(race, "gps 41.6312 -85.9085", "wait 2", "screen",
+                "wait 8", "gps 41.6315 -85.9089", "wait 2", "screen"));
             Assert.Contains("\"3 pts\"", run.View("btnM2", 0));
             Assert.Contains("\"P: 3 of 14\"", run.View("teamText", 0));
             Assert.Contains("\"The time for this race has expired!\"", run.View("lblMessage", 1));
@@ -172,8 +173,8 @@ namespace MapRace.Tests
         {
             var race = Cloud.Race("exit");
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race).Concat(new[] { "longclick btnME", "click Player", "screen", "click Exit Race",
-                "gps 41.6312 -85.9085", "wait 2", "screen" }).ToArray());
+            var run = new Phone().Run(Join(race, "longclick btnME", "click Player", "screen", "click Exit Race",
+                "gps 41.6312 -85.9085", "wait 2", "screen"));
             Assert.DoesNotContain(" gone", run.View("btnBeginRace", 0));
             Assert.Contains("\"The time for this race has expired!\"", run.View("lblMessage", 1));
             Assert.Contains("\"F: 0 of 3\"", run.View("foundText", 1));
@@ -187,7 +188,7 @@ namespace MapRace.Tests
             race.MakeSequential = true;
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
             var phone = new Phone();
-            phone.Run(Join(race).Concat(new[] { "gps 41.6315 -85.9089", "wait 2" }).ToArray());
+            phone.Run(Join(race, "gps 41.6315 -85.9089", "wait 2"));
             var run = phone.Run("wait 2", "screen");
             Assert.Empty(run.Dialogs());
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText"));
