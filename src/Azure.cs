@@ -26,11 +26,11 @@ namespace MapRace
 
         public static async Task UploadFile(string bucket, string filepath)
         {
-            // Every call re-parses the account and rebuilds the client, overwriting the shared
-            // static fields, so calls running at the same time share these fields.
+            // Every call re-parses the account and rebuilds the client. The container is a local,
+            // because it is used across awaits while another call may run.
             storageAccount = CloudStorageAccount.Parse(ConnectionString);
             blobClient = storageAccount.CreateCloudBlobClient();
-            container = blobClient.GetContainerReference(bucket);
+            CloudBlobContainer container = blobClient.GetContainerReference(bucket);
             // The container is created on first upload and kept private, so the blob is reachable
             // only with the account key.
             await container.CreateIfNotExistsAsync();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Mono.Data.Sqlite;
 
@@ -429,8 +430,11 @@ namespace MapRace
                 temp.ZoomLevel[0] = zoom1;
                 temp.ZoomLevel[1] = zoom2;
                 InsertLocation(temp);
-                // This reads the row back to learn the ID that the database assigned.
+                // This reads the row back to learn the ID that the database assigned. A blank name
+                // inserts no row, and then nothing is saved.
                 temp = GetLocationByName(locName);
+                if (temp == null)
+                    return;
             }
             else
             {
@@ -551,7 +555,7 @@ namespace MapRace
             sqlcommand.CommandText = "INSERT INTO " + dbTableOptions +
             " (MapType, PlayMode, Units, ZoomLevel1, ZoomLevel2, Hole) VALUES ("
              + opt.MapType.ToString()+ ", " + opt.PlayMode.ToString() + ", " + opt.Units.ToString() + ", "
-             + opt.ZoomLevel[0].ToString() + ", " + opt.ZoomLevel[1].ToString() + ", " + opt.Hole.ToString() + ");";
+             + opt.ZoomLevel[0].ToString(CultureInfo.InvariantCulture) + ", " + opt.ZoomLevel[1].ToString(CultureInfo.InvariantCulture) + ", " + opt.Hole.ToString() + ");";
             int iResult = sqlcommand.ExecuteNonQuery();
             conn.Close();
             return iResult;
@@ -572,8 +576,8 @@ namespace MapRace
                 sqlcommand.CommandText = "UPDATE " + dbTableOptions + " SET MapType =  " + opt.MapType.ToString()
                 + ", PlayMode =  " + opt.PlayMode.ToString()
                 + ", Units =  " + opt.Units.ToString()
-                + ", ZoomLevel1 =  " + opt.ZoomLevel[0].ToString()
-                + ", ZoomLevel2 =  " + opt.ZoomLevel[1].ToString()
+                + ", ZoomLevel1 =  " + opt.ZoomLevel[0].ToString(CultureInfo.InvariantCulture)
+                + ", ZoomLevel2 =  " + opt.ZoomLevel[1].ToString(CultureInfo.InvariantCulture)
                 + ", Hole =  " + opt.Hole.ToString()
                 + " WHERE ID = " + opt.Id + ";";
                 int iResult = sqlcommand.ExecuteNonQuery();
@@ -630,7 +634,7 @@ namespace MapRace
 				SqliteCommand sqlcommand = conn.CreateCommand();
                 sqlcommand.CommandText = "INSERT INTO " + dbTableLocation + " (Name, Address, Lat, Lng, ZoomLevel1, ZoomLevel2) VALUES ("
 					+ "@Name, @Address, @Lat, @Lng,  " 
-                    + L.ZoomLevel[0].ToString() + ",  " + L.ZoomLevel[1].ToString() + ");";
+                    + L.ZoomLevel[0].ToString(CultureInfo.InvariantCulture) + ",  " + L.ZoomLevel[1].ToString(CultureInfo.InvariantCulture) + ");";
 				sqlcommand.Parameters.AddWithValue("@Name", L.Name.Trim());
 				sqlcommand.Parameters.AddWithValue("@Address", L.Address.Trim());
 				sqlcommand.Parameters.AddWithValue("@Lat", L.Lat.Trim());
@@ -653,7 +657,7 @@ namespace MapRace
 
 				SqliteCommand sqlcommand = conn.CreateCommand();
 				sqlcommand.CommandText = "UPDATE " + dbTableLocation + " SET Name = @Name, Address = @Address, Lat = @Lat, Lng = @Lng"
-                    + ", ZoomLevel1 = " + L.ZoomLevel[0].ToString() + ", ZoomLevel2 = " + L.ZoomLevel[1].ToString() 
+                    + ", ZoomLevel1 = " + L.ZoomLevel[0].ToString(CultureInfo.InvariantCulture) + ", ZoomLevel2 = " + L.ZoomLevel[1].ToString(CultureInfo.InvariantCulture) 
                     + " WHERE ID = " + L.Id + ";";
 				sqlcommand.Parameters.AddWithValue("@Name", L.Name.Trim());
 				sqlcommand.Parameters.AddWithValue("@Address", L.Address.Trim());
@@ -683,8 +687,8 @@ namespace MapRace
 		}
 
 		/// <summary>
-		/// Case-insensitive: both the column and the argument are upper-cased before they are
-		/// compared. If several rows match, only the first is returned. A blank name or no match
+		/// Case-insensitive: SQLite's UPPER folds the column and the argument alike (ASCII letters
+		/// only, so other letters must match exactly). If several rows match, only the first is returned. A blank name or no match
 		/// returns null.
 		/// </summary>
 		public DBLocation GetLocationByName(string name)
@@ -694,8 +698,8 @@ namespace MapRace
 			SqliteConnection conn = new SqliteConnection(GetConnectionStr());
 			conn.Open();
 			SqliteCommand sqlcommand = conn.CreateCommand();
-            sqlcommand.CommandText = "SELECT * FROM " + dbTableLocation + " WHERE UPPER(Name)=@Name;";
-            sqlcommand.Parameters.AddWithValue("@Name", name.Trim().ToUpper());
+            sqlcommand.CommandText = "SELECT * FROM " + dbTableLocation + " WHERE UPPER(Name)=UPPER(@Name);";
+            sqlcommand.Parameters.AddWithValue("@Name", name.Trim());
 
 			SqliteDataReader reader = sqlcommand.ExecuteReader();
             if (reader.HasRows == true)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Mono.Data.Sqlite;
 using System.IO;
 
@@ -970,8 +971,12 @@ namespace MapRace
             {
                 while (dr.Read())
                 {
+                    // MAX gives NULL when no marker has been found yet
+                    if (dr["TimeFound"] is DBNull)
+                        break;
                     DateTime dt = DateTime.Parse(dr["TimeFound"].ToString());
 
+                    conn.Close();
                     return dt;
                 }
 
@@ -979,7 +984,7 @@ namespace MapRace
 
             conn.Close();
 
-            // The current time is returned only when the query yields no row at all.
+            // The current time is returned when no marker has been found yet.
             return DateTime.Now;
 
         }
@@ -991,7 +996,7 @@ namespace MapRace
 
             // The date becomes a fixed-format string that is placed inside single quotes in the
             // SQL. It contains no quote characters, so it cannot end the literal early.
-            string dt = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", mf.TimeFound); // so we can write it as text
+            string dt = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", mf.TimeFound); // so we can write it as text
 
             // LocID, MarkerID and TeamNo are numbers, so they are concatenated directly. No text
             // value is concatenated here.
@@ -1012,7 +1017,7 @@ namespace MapRace
 
             SqliteCommand insertCommand = conn.CreateCommand();
 
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", t.EndTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", t.EndTime); // so we can write it as text
 
             insertCommand.CommandText = "INSERT INTO " + dbTableMyTeam + " (RaceId, TeamNo, Found, ReporterNo, Lat, Lng, Name, EndTime) VALUES (" +
                 t.RaceId.ToString() + ", " +
@@ -1044,7 +1049,7 @@ namespace MapRace
 
             SqliteCommand cmd = conn.CreateCommand();
 
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", t.EndTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", t.EndTime); // so we can write it as text
 
             cmd.CommandText = "UPDATE " + dbTableMyTeam + " SET RaceId = " + t.RaceId.ToString() + ", " +
                 "TeamNo = " + t.TeamNo.ToString() + ", " +
@@ -1088,7 +1093,7 @@ namespace MapRace
         {
             SqliteCommand insertCommand = conn.CreateCommand();
 
-            string dt = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", mf.TimeFound); // so we can write it as text
+            string dt = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", mf.TimeFound); // so we can write it as text
 
             insertCommand.CommandText = "INSERT INTO " + dbTableMarkersFound + " (LocID, MarkerID, TeamNo, TimeFound) VALUES " +
                 " (" + mf.LocID.ToString() + ", " + mf.MarkerID.ToString() + ", " + mf.TeamNo.ToString() + ", '" + dt + "');";
@@ -1106,7 +1111,7 @@ namespace MapRace
 
             SqliteCommand insertCommand = conn.CreateCommand();
 
-            string dt = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", mf.TimeFound); // so we can write it as text
+            string dt = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", mf.TimeFound); // so we can write it as text
 
                 insertCommand.CommandText = "INSERT INTO " + dbTableMarkersFound + " (LocID, MarkerID, TeamNo, TimeFound) VALUES " +
                     " (" + mf.LocID.ToString() + ", " + mf.MarkerID.ToString() + ", " + mf.TeamNo.ToString() + ", '" + dt + "');";
@@ -1141,22 +1146,22 @@ namespace MapRace
         {
             SqliteCommand insertCommand = conn.CreateCommand();
 
-            string st = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", r.StartTime); // so we can write it as text
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", r.EndTime); // so we can write it as text
-            string dc = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", r.DateCreated); // so we can write it as text
+            string st = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", r.StartTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", r.EndTime); // so we can write it as text
+            string dc = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", r.DateCreated); // so we can write it as text
 
-            // Numbers are written through ToString, booleans as 1/0, and dates as quoted text,
-            // matching how GetRace parses them back.
+            // Numbers are written through ToString (fractions in the invariant form that SQL reads),
+            // booleans as 1/0, and dates as quoted text, matching how GetRace parses them back.
             insertCommand.CommandText = "INSERT INTO " + dbTableRace + " (Name, PlayerPW, SupervisorPW, NumOfTeams, NumOfMarkers, TimeLimit, Units, ZoomLevel1, ZoomLevel2, StartTime, EndTime, CanSave, RndSeq, CurrentMarker, Resolution, DateCreated, DistanceUnits) VALUES " +
                 "(@Name, " +
                 "@PlayerPW, " +
                 "@SupervisorPW, " +
                 r.NumOfTeams.ToString() + ", " +
                 r.NumOfMarkers.ToString() + ", " +
-                r.TimeLimit.ToString() + ", " +
+                r.TimeLimit.ToString(CultureInfo.InvariantCulture) + ", " +
                 "@Units, " +
-                r.ZoomLevel[0].ToString() + ", " +
-                r.ZoomLevel[1].ToString() + ", " +
+                r.ZoomLevel[0].ToString(CultureInfo.InvariantCulture) + ", " +
+                r.ZoomLevel[1].ToString(CultureInfo.InvariantCulture) + ", " +
                 "'" + st + "', " +
                 "'" + et + "', " +
                 ( r.CanSave ? "1" : "0" ) + ", " +
@@ -1243,9 +1248,9 @@ namespace MapRace
 
             SqliteCommand cmd = conn.CreateCommand();
 
-            string st = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", r.StartTime); // so we can write it as text
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", r.EndTime); // so we can write it as text
-            string dc = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", r.DateCreated); // so we can write it as text
+            string st = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", r.StartTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", r.EndTime); // so we can write it as text
+            string dc = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", r.DateCreated); // so we can write it as text
 
 
             cmd.CommandText = "UPDATE " + dbTableRace + " SET " + "Name = @Name, " +
@@ -1253,10 +1258,10 @@ namespace MapRace
                 "SupervisorPW = @SupervisorPW, " +
                 "NumOfTeams = " + r.NumOfTeams.ToString() + ", " +
                 "NumOfMarkers = " + r.NumOfMarkers.ToString() + ", " +
-                "TimeLimit =  " + r.TimeLimit.ToString() + ", " +
+                "TimeLimit =  " + r.TimeLimit.ToString(CultureInfo.InvariantCulture) + ", " +
                 "Units =  @Units, " +
-                "ZoomLevel1 =  " + r.ZoomLevel[0].ToString() + ", " +
-                "ZoomLevel2 =  " + r.ZoomLevel[1].ToString() + ", " +
+                "ZoomLevel1 =  " + r.ZoomLevel[0].ToString(CultureInfo.InvariantCulture) + ", " +
+                "ZoomLevel2 =  " + r.ZoomLevel[1].ToString(CultureInfo.InvariantCulture) + ", " +
                 "StartTime = '" + st + "', " +
                 "EndTime = '" + et + "', " +
                 "CanSave = " + ( r.CanSave ? "1" : "0" ) + ", " +
@@ -1284,7 +1289,7 @@ namespace MapRace
         {
             SqliteCommand insertCommand = conn.CreateCommand();
 
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", t.EndTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", t.EndTime); // so we can write it as text
 
             insertCommand.CommandText = "INSERT INTO " + dbTableTeams + " (RaceId, TeamNo, Found, ReporterNo, Lat, Lng, Name, EndTime) VALUES (" +
                 t.RaceId.ToString() + ", " + 
@@ -1312,7 +1317,7 @@ namespace MapRace
 
             SqliteCommand insertCommand = conn.CreateCommand();
 
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", t.EndTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", t.EndTime); // so we can write it as text
 
             insertCommand.CommandText = "INSERT INTO " + dbTableTeams + " (RaceId, TeamNo, Found, ReporterNo, Lat, Lng, Name, EndTime) VALUES (" +
                 t.RaceId.ToString() + ", " +
@@ -1355,7 +1360,7 @@ namespace MapRace
         {
             SqliteCommand cmd = conn.CreateCommand();
 
-            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ssss}", t.EndTime); // so we can write it as text
+            string et = String.Format("{0:yyyy-MM-dd HH:mm:ss.ffff}", t.EndTime); // so we can write it as text
 
 
             cmd.CommandText = "UPDATE " + dbTableTeams + " SET RaceId = " + t.RaceId.ToString() + ", " +

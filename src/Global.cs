@@ -115,7 +115,9 @@ namespace MapRace
             myteam.TeamNo = dbT.TeamNo;
             myteam.Lat = dbT.Lat;
             myteam.Lng = dbT.Lng;
-            myteam.HowLong = dbT.EndTime - starttime;
+            if (dbT.EndTime != DateTime.MinValue)
+                myteam.HowLong = dbT.EndTime - starttime;
+            else myteam.HowLong = TimeSpan.FromSeconds(0);
             myteam.Finished = dbT.EndTime;
             for (int i = 0; i < dbT.Players.Count; i++)
             {
@@ -175,7 +177,9 @@ namespace MapRace
         {
             for (int i = 0; i < Teams.Count; i++)
             {
-                Teams[i].HowLong = Teams[i].Finished - starttime;
+                if (Teams[i].Finished != DateTime.MinValue)
+                    Teams[i].HowLong = Teams[i].Finished - starttime;
+                else Teams[i].HowLong = TimeSpan.FromSeconds(0);
             }
         }
         public static TeamInfo FindTeam(List<TeamInfo> teams, int teamno)
@@ -393,10 +397,10 @@ namespace MapRace
                 T.HowLong = t.HowLong;
                 T.Lat = t.Lat;
                 T.Lng = t.Lng;
-                T.MarkersFound = t.MarkersFound;
+                T.MarkersFound = new List<int>(t.MarkersFound);
                 T.NumFound = t.NumFound;
-                T.PlayerNo = t.PlayerNo;
-                T.Players = t.Players;
+                T.PlayerNo = new List<int>(t.PlayerNo);
+                T.Players = new List<string>(t.Players);
                 T.Reporter = t.Reporter;
                 T.ReporterNo = t.ReporterNo;
                 T.TeamNo = t.TeamNo;

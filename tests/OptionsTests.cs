@@ -33,6 +33,22 @@ namespace MapRace.Tests
         }
 
         [Fact]
+        public void FractionalZoomsUnderACommaCultureAndAccentedCourseNamesAreSaved()
+        {
+            var phone = new Phone { Culture = "de_DE.UTF-8" };
+            phone.Run("click Cancel", "click btnM1", "tap 41.60 -85.90", "click btnM1",
+                "longclick btnME", "text txtZoom1 15,5", "click OK",
+                "longclick btnME", "text editName Café", "text txtZoom1 14,5", "click Save Markers",
+                "click btnM1", "tap 41.61 -85.91", "click btnM1", "longclick btnME", "text editName Café", "text txtZoom1 13,5", "click Save Markers");
+            var run = phone.Run("click Cancel", "longclick btnME", "screen", "click Select Course", "screen", "item listView1 0",
+                "longclick btnME", "screen");
+            Assert.Contains("\"15,5\"", run.View("txtZoom1", 0));
+            Assert.Contains("[0] Café (2)", run.Screens[1]);
+            Assert.DoesNotContain("[3]", run.Screens[1]);
+            Assert.Contains("\"13,5\"", run.View("txtZoom1"));
+        }
+
+        [Fact]
         public void MapTypeZoomLevelsAndUnitsAreSetAndKept()
         {
             var phone = new Phone();

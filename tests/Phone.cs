@@ -16,6 +16,7 @@ namespace MapRace.Tests
         public readonly string Home = Path.Combine(Path.GetTempPath(), "maprace-" + Guid.NewGuid().ToString("N"));
         public string GeocodeUrl = "http://127.0.0.1:9/none";
         public string Storage = "UseDevelopmentStorage=true";
+        public string Culture = null;   // the phone's language, as LC_ALL: "de_DE.UTF-8" writes 15.5 as "15,5"
 
         public Phone()
         {
@@ -40,6 +41,7 @@ namespace MapRace.Tests
             psi.EnvironmentVariables["HOME"] = Home;
             psi.EnvironmentVariables["MAPRACE_STORAGE_CONNECTION_STRING"] = Storage;
             psi.EnvironmentVariables["MAPRACE_GEOCODE_URL"] = GeocodeUrl;
+            if (Culture != null) psi.EnvironmentVariables["LC_ALL"] = Culture;
             using (Process p = Process.Start(psi))
             {
                 var stdout = p.StandardOutput.ReadToEndAsync();
