@@ -24,8 +24,11 @@ namespace MapRace
 
         private static WebClient webclient;
 
-        public static async void GetJsonLatLng()
+        public static async Task GetJsonLatLng()
         {
+            // a failed lookup leaves no earlier result behind
+            position = null;
+            addressFmt = "";
             // We're going to form a simple address-only request to GeoCode
             string mUrl = url;
             string query = string.Format("address={0}", Uri.EscapeDataString(address ?? ""));
@@ -36,8 +39,10 @@ namespace MapRace
             result = data;
             if (result != "Error")
             {
-                GoogleGeoCodeClass geo = JsonConvert.DeserializeObject<GoogleGeoCodeClass>(result);
-                if (geo.status == "OK")
+                GoogleGeoCodeClass geo = null;
+                try { geo = JsonConvert.DeserializeObject<GoogleGeoCodeClass>(result); }
+                catch (JsonException) { }
+                if (geo != null && geo.status == "OK")
                 {
                     // only save the first result
 
@@ -54,7 +59,7 @@ namespace MapRace
         {
             string strReply = "";
 
-            webclient = new WebClient();
+            WebClient webclient = new WebClient();
 
             try
             {

@@ -12,6 +12,11 @@ namespace MapRace
         private Button button;
         private static string Message = "";
         private static string Title = "";
+        // for the system, which rebuilds the dialog with this constructor; the text is the static one
+        public LoadingOverlay()
+        {
+        }
+
         public LoadingOverlay(string title, string message)
         {
             Title = title;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -331,7 +332,8 @@ namespace MapRace
                     if (await CheckIfRaceExists(e.Player.RaceName, e.Player.Password))
                     {
                         dbrace.DeleteDataBase();
-                        await DownloadRace(e.Player.RaceName, e.Player.Password);
+                        if (!await DownloadRace(e.Player.RaceName, e.Player.Password))
+                            ShowAlert("Error Downloading Race!");
                     }
                     else
                     {
@@ -482,7 +484,7 @@ namespace MapRace
                         else
                             ExitTheRace();
                     }
-                    if (Global.IsPlayer)            // dismissed when user selects OK or exits fragment
+                    if (Global.IsPlayer && RaceTimer.IsRunning)            // dismissed when user selects OK or exits fragment
                         CheckMarkerFound();
 
                     DrawButtons();  // to show race in progress
@@ -866,7 +868,8 @@ namespace MapRace
         private Task PlaySound(string filename)
         {
             Android.Media.MediaPlayer player = new Android.Media.MediaPlayer();
-            activePlayers.Add(player);
+            lock (activePlayers)
+                activePlayers.Add(player);
             TaskCompletionSource<bool> task = new TaskCompletionSource<bool>();
 
             // for phone
@@ -881,12 +884,15 @@ namespace MapRace
                 {
                     var someDude = (MediaPlayer)sender;
                     someDude.Release();
-                    activePlayers.Remove(someDude);
+                    lock (activePlayers)
+                        activePlayers.Remove(someDude);
                     player.Release();
-                    activePlayers.Remove(player);
+                    lock (activePlayers)
+                        activePlayers.Remove(player);
                     task.SetResult(true);
                 };
                 player.SetDataSource(fileDescriptor.FileDescriptor, fileDescriptor.StartOffset, fileDescriptor.Length);
+                fileDescriptor.Close();
                 player.Prepare();
             }
 
@@ -1135,9 +1141,9 @@ namespace MapRace
                 if (race != null)   //  we will just assume the user was playing a valid race
                 {
                     // The end time is rebuilt from the stored start time plus the time limit. For
-                    // example, a start at 10:00 with a 90 minute limit gives 11:30. StopTheRace
-                    // changes only EndTime, so this calculation is unaffected by it.
-                    DateTime endtime = race.StartTime.Add(race.GetTimeLimit());
+                    // example, a start at 10:00 with a 90 minute limit gives 11:30. A race that
+                    // StopTheRace ended keeps its stored EndTime (MinValue means not ended).
+                    DateTime endtime = race.EndTime != DateTime.MinValue ? race.EndTime : race.StartTime.Add(race.GetTimeLimit());
                     RaceTimer.StartTime = race.StartTime;
                     RaceTimer.EndTime = endtime;
 
@@ -1575,7 +1581,7 @@ namespace MapRace
         private async void GetLatLngFromAddressAndMoveMarker()
         {
             string url = Environment.GetEnvironmentVariable("MAPRACE_GEOCODE_URL") ?? "https://maps.googleapis.com/maps/api/geocode/json";
-            string address = "address=" + string.Format("{0}", GoogleGeoCoder.address);
+            string address = "address=" + string.Format("{0}", Uri.EscapeDataString(GoogleGeoCoder.address ?? ""));
             string key = "key=" + string.Format("{0}", "YOUR_GOOGLE_GEOCODING_API_KEY");
             string uri = url + "?" + address + "&" + key;
             var response = await FnHttpRequest(uri);
@@ -1585,13 +1591,17 @@ namespace MapRace
                 // Deserialize the GoogleGeoCoder.result string into a data structure
                 //  parse the interesting parts
                 //
-                GoogleGeoCodeClass output = JsonConvert.DeserializeObject<GoogleGeoCodeClass>(GoogleGeoCoder.result);
+                // a page that is not JSON, such as a network's sign-in page, changes nothing
+                GoogleGeoCodeClass output = null;
+                try { output = JsonConvert.DeserializeObject<GoogleGeoCodeClass>(GoogleGeoCoder.result); }
+                catch (JsonException) { }
 
-                if(output.status == "OK")
+                if(output != null && output.status == "OK")
                 {
                     GoogleGeoCoder.addressFmt = output.results[0].formatted_address;
-                    string lat = output.results[0].geometry.location.lat;
-                    string lng = output.results[0].geometry.location.lng;
+                    // the service writes invariant numbers; the app keeps coordinates in the phone's own form
+                    string lat = double.Parse(output.results[0].geometry.location.lat, CultureInfo.InvariantCulture).ToString();
+                    string lng = double.Parse(output.results[0].geometry.location.lng, CultureInfo.InvariantCulture).ToString();
                     // move either the floater or me marker to the new tracklocation position
                     if (lat != "" && lng != "")
                     {
@@ -1637,7 +1647,7 @@ namespace MapRace
         /// </summary>
         async Task<string> FnHttpRequest(string strUri)
         {
-            webclient = new System.Net.WebClient();
+            System.Net.WebClient webclient = new System.Net.WebClient();
             string strResult;
             try
             {
@@ -3265,6 +3275,9 @@ namespace MapRace
             }
             foreach (MyMarker mymarker in Markers)
             {
+                // a marker hidden in the race has no map marker
+                if (mymarker.M == null)
+                    continue;
                 string title = mymarker.M.Title;
                 LatLng pos = mymarker.M.Position;
                 bool drag = mymarker.M.Draggable;

@@ -17,15 +17,16 @@ namespace MapRace
             int n = list.Count;
             while (n > 1)
             {
-                byte[] box = new byte[1];
+                byte[] box = new byte[4];
                 do provider.GetBytes(box);
-                while (!(box[0] < n * (Byte.MaxValue / n)));
-                int k = (box[0] % n);
+                while (!(BitConverter.ToUInt32(box, 0) < n * (UInt32.MaxValue / n)));
+                int k = (int)(BitConverter.ToUInt32(box, 0) % n);
                 n--;
                 T value = list[k];
                 list[k] = list[n];
                 list[n] = value;
             }
+            provider.Dispose();
         }
 
         public static void Shuffle<T>(this IList<T> list)
@@ -49,7 +50,7 @@ namespace MapRace
             T[] clone = new T[array.Length];
 
             int leftbound = 0;
-            int rightbound = array.Length - 1;
+            int rightbound = array.Length;
 
             for (int i = 0; i < leftbound; i++)
             {

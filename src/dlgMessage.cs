@@ -23,6 +23,11 @@ namespace MapRace
 		private TextView lblMessage;
 		private Button btnOK;
 
+		// for the system, which rebuilds the dialog with this constructor; the text is the static one
+		public dlgMessage()
+		{
+		}
+
 		public dlgMessage(string title, string message, string btntext)
 		{
 			Title = title;

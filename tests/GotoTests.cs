@@ -87,6 +87,34 @@ namespace MapRace.Tests
         }
 
         [Fact]
+        public void AnAddressIsPlacedRightUnderACommaCultureAndAPageThatIsNotJsonChangesNothing()
+        {
+            var phone = new Phone { GeocodeUrl = geocoder.Url, Culture = "de_DE.UTF-8" };
+            var run = phone.Run(With("info m0", "longclick Go to", "text editAddress Ox Bow Park", "click From Address", "wait 2", "screen"));
+            Assert.Contains("  marker m0 \"23,01\" 41.631200,-85.908500 hue=120", run.Screen);
+
+            // a network that answers every address with a sign-in page
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var portal = new HttpListener();
+            portal.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            portal.Start();
+            portal.BeginGetContext(result =>
+            {
+                var response = portal.EndGetContext(result).Response;
+                byte[] page = System.Text.Encoding.UTF8.GetBytes("<html>Sign in to this network</html>");
+                response.OutputStream.Write(page, 0, page.Length);
+                response.Close();
+            }, null);
+            phone.GeocodeUrl = "http://127.0.0.1:" + port + "/maps/api/geocode/json";
+            run = phone.Run(With("info m0", "longclick Go to", "text editAddress Ox Bow Park", "click From Address", "wait 2", "screen"));
+            portal.Stop();
+            Assert.Contains(" 41.600000,-85.900000 hue=120", run.Markers()[0]);
+        }
+
+        [Fact]
         public void ACourseWithCoordinatesFromTheListMovesTheMarker()
         {
             var phone = new Phone { GeocodeUrl = geocoder.Url };

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -143,10 +145,14 @@ namespace MapRace.Tests
         [Fact]
         public void InASequenceOnlyTheCurrentMarkerShowsAndAFindMovesOn()
         {
-            var race = Cloud.Race("sequence");
+            // a time limit with a fraction, made and played on phones that write it "60,5"
+            var race = Cloud.Race("sequence", 60.5);
             race.MakeSequential = true;
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race, "screen", "gps 41.6315 -85.9089", "wait 2", "screen"));
+            CultureInfo.CurrentCulture = culture;
+            var run = new Phone { Culture = "de_DE.UTF-8" }.Run(Join(race, "screen", "gps 41.6315 -85.9089", "wait 2", "screen"));
             Assert.Equal(new[] { "  marker m3 \"\" 41.631500,-85.908900 hue=120" }, run.Markers(0));
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText", 1));
             Assert.Contains("\"2, x\" 41.631200,-85.908500 hue=240", run.Screen);
@@ -173,12 +179,47 @@ namespace MapRace.Tests
         {
             var race = Cloud.Race("exit");
             Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            var run = new Phone().Run(Join(race, "longclick btnME", "click Player", "screen", "click Exit Race",
+            var phone = new Phone();
+            var run = phone.Run(Join(race, "longclick btnME", "click Player", "screen", "click Exit Race",
                 "gps 41.6312 -85.9085", "wait 2", "screen"));
             Assert.DoesNotContain(" gone", run.View("btnBeginRace", 0));
             Assert.Contains("\"The time for this race has expired!\"", run.View("lblMessage", 1));
             Assert.Contains("\"F: 0 of 3\"", run.View("foundText", 1));
             Assert.Contains("\"Remaining: 00:00:00\"", run.View("remainingText", 1));
+
+            // a restart within the time limit keeps the race ended
+            run = phone.Run("gps 41.6312 -85.9085", "wait 2", "screen");
+            Assert.DoesNotContain("plays", run.Text);
+            Assert.Contains("\"F: 0 of 3\"", run.View("foundText"));
+            Assert.Contains("\"Remaining: 00:00:00\"", run.View("remainingText"));
+        }
+
+        [Fact]
+        public void TwoUploadsAtOnceEachLandInTheirOwnContainer()
+        {
+            string[] buckets = new[] { "a", "b" }.Select(tag => Global.GetRaceName(Cloud.Race(tag).RaceName, "pw1")).ToArray();
+            string[] files = buckets.Select(b => { string f = Path.GetTempFileName(); File.WriteAllText(f, b); return f; }).ToArray();
+            Task.WaitAll(Azure.UploadFile(buckets[0], files[0]), Azure.UploadFile(buckets[1], files[1]));
+            foreach (string bucket in buckets)
+            {
+                string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                Azure.DownloadFile(bucket, copy).Wait();
+                Assert.Equal(bucket, File.ReadAllText(copy));
+            }
+        }
+
+        [Fact]
+        public void TheShufflesMoveTheLastItemTooAndTakeAnyLength()
+        {
+            var ten = Enumerable.Range(0, 10).ToList();
+            var permutations = Enumerable.Range(0, 50).Select(i => ten.RandomPermutation()).ToList();
+            Assert.All(permutations, p => Assert.Equal(ten, p.OrderBy(n => n)));
+            Assert.Contains(permutations, p => p.Last() != 9);
+            Assert.Empty(new List<int>().RandomPermutation());
+
+            var many = Enumerable.Range(0, 300).ToList();
+            Assert.True(Task.Run(() => many.ShuffleOld()).Wait(10000), "the shuffle of 300 items did not end");
+            Assert.Equal(Enumerable.Range(0, 300), many.OrderBy(n => n));
         }
 
         [Fact]

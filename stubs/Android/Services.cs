@@ -108,6 +108,7 @@ namespace Android.Content.Res
         public Java.IO.FileDescriptor FileDescriptor { get; internal set; }
         public long StartOffset => 0;
         public long Length { get; internal set; }
+        public void Close() { }
     }
 }
 
