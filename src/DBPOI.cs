@@ -688,8 +688,8 @@ namespace MapRace
 
 		/// <summary>
 		/// Case-insensitive: SQLite's UPPER folds the column and the argument alike (ASCII letters
-		/// only, so other letters must match exactly). If several rows match, only the first is returned. A blank name or no match
-		/// returns null.
+		/// only, so other letters must match exactly). If several rows match, only the first is
+		/// returned. A blank name or no match returns null.
 		/// </summary>
 		public DBLocation GetLocationByName(string name)
 		{
