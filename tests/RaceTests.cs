@@ -150,8 +150,8 @@ namespace MapRace.Tests
             race.MakeSequential = true;
             var culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            Cloud.Upload(race, ThreeMarkers(), DateTime.Now);
-            CultureInfo.CurrentCulture = culture;
+            try { Cloud.Upload(race, ThreeMarkers(), DateTime.Now); }
+            finally { CultureInfo.CurrentCulture = culture; }
             var run = new Phone { Culture = "de_DE.UTF-8" }.Run(Join(race, "screen", "gps 41.6315 -85.9089", "wait 2", "screen"));
             Assert.Equal(new[] { "  marker m3 \"\" 41.631500,-85.908900 hue=120" }, run.Markers(0));
             Assert.Contains("\"F: 1 of 3\"", run.View("foundText", 1));
