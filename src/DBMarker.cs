@@ -1,17 +1,16 @@
 namespace MapRace
 {
     /// <summary>
-    /// Stored marker record. MarkerID is backed by pinid and LocID by raceid, so the property names
-    /// differ from the field names.
+    /// Stored marker record.
     /// </summary>
     public class DBMarker
     {
         //private variables
         private long id;
-        private long raceid;
-        private int pinid;
+        private long locid;
+        private int markerid;
         private int color;
-        private string commment;
+        private string comment;
         private string lat;
         private string lng;
 
@@ -22,13 +21,13 @@ namespace MapRace
         }
         public int MarkerID
         {
-            get { return pinid; }
-            set { pinid = value; }
+            get { return markerid; }
+            set { markerid = value; }
         }
         public long LocID
         {
-            get { return raceid; }
-            set { raceid = value; }
+            get { return locid; }
+            set { locid = value; }
         }
         public string Lat
         {
@@ -42,8 +41,8 @@ namespace MapRace
         }
         public string Comment
         {
-            get { return commment; }
-            set { commment = value; }
+            get { return comment; }
+            set { comment = value; }
         }
         public int Color
         {

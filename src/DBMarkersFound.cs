@@ -3,16 +3,15 @@ using System;
 namespace MapRace
 {
     /// <summary>
-    /// Records that a team found a marker and when. LocID is backed by raceid and TeamNo by teamid,
-    /// so the property names differ from the field names.
+    /// Records that a team found a marker and when.
     /// </summary>
     public class DBMarkersFound
     {
         //private variables
         private long id;
-        private long raceid;
+        private long locid;
         private long markerid;
-        private long teamid;
+        private long teamno;
         private DateTime time;
 
         public long Id
@@ -22,8 +21,8 @@ namespace MapRace
         }
         public long LocID
         {
-            get { return raceid; }
-            set { raceid = value; }
+            get { return locid; }
+            set { locid = value; }
         }
         public long MarkerID
         {
@@ -32,8 +31,8 @@ namespace MapRace
         }
         public long TeamNo
         {
-            get { return teamid; }
-            set { teamid = value; }
+            get { return teamno; }
+            set { teamno = value; }
         }
         public DateTime TimeFound
         {
