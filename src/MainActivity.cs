@@ -233,65 +233,65 @@ namespace MapRace
             }
         }
 
-        public async void onDialogDismissListener(DialogEventArgs.eCONST position, DialogEventArgs e)
+        public async void onDialogDismissListener(DialogEventArgs.eCONST action, DialogEventArgs e)
         {
             // Marker dialog ------------------------------------
-            if (position == DialogEventArgs.eCONST.COMMENTREMOVE_OK)
+            if (action == DialogEventArgs.eCONST.COMMENTREMOVE_OK)
             {
                 dlgCommentRemove_OnClickOK(null, e);
             }
-            else if (position == DialogEventArgs.eCONST.COMMENTREMOVE_REMOVE)
+            else if (action == DialogEventArgs.eCONST.COMMENTREMOVE_REMOVE)
             {
                 dlgCommentRemove_OnClickRemove(null, e);
             }
-            else if (position == DialogEventArgs.eCONST.COMMENTREMOVE_GOTO)
+            else if (action == DialogEventArgs.eCONST.COMMENTREMOVE_GOTO)
             {
                 dlgCommentRemove_OnClickGoto(null, e);
             }
             // this is sent from options dialog really
-            else if (position == DialogEventArgs.eCONST.COMMENTREMOVE_MOVEMARKERTO)
+            else if (action == DialogEventArgs.eCONST.COMMENTREMOVE_MOVEMARKERTO)
             {
                 dlgCommentRemove_OnClickOK(null, e);
             }
             // this is sent from options dialog really
-            else if (position == DialogEventArgs.eCONST.GOTO_ADDRESS)
+            else if (action == DialogEventArgs.eCONST.GOTO_ADDRESS)
             {
                 dlgCommentRemove_OnClickGotoAddress(null, e);
             }
             // Options dialog -----------------------------------
-            else if (position == DialogEventArgs.eCONST.FOLLOWME)
+            else if (action == DialogEventArgs.eCONST.FOLLOWME)
             {
                 dlgOptions_OnClickFollowMe(null, e);
             }
-            else if (position == DialogEventArgs.eCONST.CLEARMARKERS)
+            else if (action == DialogEventArgs.eCONST.CLEARMARKERS)
             {
                 dlgOptions_OnClickClearMarkers(null, e);
             }
-            else if (position == DialogEventArgs.eCONST.SELECTRACE)   // race name in options marker selected
+            else if (action == DialogEventArgs.eCONST.SELECTRACE)   // race name in options marker selected
             {
                 if (!e.ShowOptionsDlg)      // user has selected one - oherwise it's an edit operation and show dialog
                 {
                     dlgOptions_OnClickSelectRace(null, e);
                 }
             }
-            else if (position == DialogEventArgs.eCONST.SAVEMARKERS)
+            else if (action == DialogEventArgs.eCONST.SAVEMARKERS)
             {
                 if (!e.ShowOptionsDlg)      // user has selected one - oherwise it's an edit operation and show dialog
                 {
                     dlgOptions_OnClickSaveMarkers(null, e);
                 }
             }
-            else if (position == DialogEventArgs.eCONST.CREATERACE)       // if CANCEL - don't change me
+            else if (action == DialogEventArgs.eCONST.CREATERACE)       // if CANCEL - don't change me
             {
                 mSupervisor = e.Supervisor;
             }
-            else if (position == DialogEventArgs.eCONST.PLAYEROK)       // just for later use
+            else if (action == DialogEventArgs.eCONST.PLAYEROK)       // just for later use
             {
                 mPlayer = e.Player;
             }
 
             // Player dialog ------------------------------------
-            else if (position == DialogEventArgs.eCONST.PLAYERSET)
+            else if (action == DialogEventArgs.eCONST.PLAYERSET)
             {
                 // The start time is stamped locally before upload. That stamped time is what every
                 // downloaded copy uses to compute the race end.
@@ -323,7 +323,7 @@ namespace MapRace
                     ShowAlert("No network connection. Ensure GPS and data are turned on");
                 }
             }
-            else if (position == DialogEventArgs.eCONST.PLAYERREADY)
+            else if (action == DialogEventArgs.eCONST.PLAYERREADY)
             {
                 if (IsNetworkOn())
                 {
@@ -347,7 +347,7 @@ namespace MapRace
                     ShowAlert("No network connection. Ensure GPS and data are turned on");
                 }
             }
-            else if (position == DialogEventArgs.eCONST.PLAYERJOINRACE)
+            else if (action == DialogEventArgs.eCONST.PLAYERJOINRACE)
             {
                 if (IsNetworkOn())
                 {
@@ -374,7 +374,7 @@ namespace MapRace
                     ShowAlert("No network connection. Ensure GPS and data are turned on");
                 }
             }
-            else if (position == DialogEventArgs.eCONST.BEGINRACE)
+            else if (action == DialogEventArgs.eCONST.BEGINRACE)
             {
                 // if dlg was RUNNING - exit
                 if (e.IsRunning)
@@ -387,7 +387,7 @@ namespace MapRace
                     mSupervisor = e.Supervisor;
                 }
             }
-            else if (position == DialogEventArgs.eCONST.OPTIONS)
+            else if (action == DialogEventArgs.eCONST.OPTIONS)
             {
                 mUnits = e.Units;
                 mMapType = e.MapType;

@@ -12,7 +12,7 @@ namespace MapRace
     {
         public OnDialogDismissListener mCallback;
 
-        public override void OnAttach(Activity activity) // use actitivy for older OS versions
+        public override void OnAttach(Activity activity) // use activity for older OS versions
         {
             base.OnAttach(activity);
             try
@@ -26,7 +26,7 @@ namespace MapRace
         }
         public interface OnDialogDismissListener
         {
-            void onDialogDismissListener(DialogEventArgs.eCONST position, DialogEventArgs e);
+            void onDialogDismissListener(DialogEventArgs.eCONST action, DialogEventArgs e);
         }
     }
 }

@@ -32,8 +32,8 @@ namespace MapRace
 			btnCancel = view.FindViewById<Button>(Resource.Id.buttonCancel);
 			lblMessage = view.FindViewById<TextView>(Resource.Id.lblMessage);
 
-			btnOK.Click += Button1_Click;
-			btnCancel.Click += Button2_Click;
+			btnOK.Click += btnOK_Click;
+			btnCancel.Click += btnCancel_Click;
 
 			return view;
 		}
@@ -59,7 +59,7 @@ namespace MapRace
 			Message = message;
 		}
 
-		private void Button1_Click(object sender, System.EventArgs e)
+		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			// Usuń zaznaczaną lokację
 			DBLocation dblocation = db.GetLocationByName(eArgs.Name);
@@ -87,7 +87,7 @@ namespace MapRace
 			Dismiss();
 		}
 
-		private void Button2_Click(object sender, System.EventArgs e)
+		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			// Wyświetl liste po commit
 			if (eArgs.FromMarkerDlg || eArgs.FromOptionsDlg)

@@ -43,7 +43,7 @@ namespace MapRace
 			btnOK = view.FindViewById<Button>(Resource.Id.buttonOK);
 			lblMessage = view.FindViewById<TextView>(Resource.Id.lblMessage);
 
-			btnOK.Click += Button1_Click;
+			btnOK.Click += btnOK_Click;
 
 			return view;
 		}
@@ -60,7 +60,7 @@ namespace MapRace
             lblMessage.Text = Message;
 		}
 
-		private void Button1_Click(object sender, System.EventArgs e)
+		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			Dismiss();
 		}

@@ -35,8 +35,8 @@ namespace MapRace
             btnCancel = view.FindViewById<Button>(Resource.Id.buttonCancel);
             btnOK = view.FindViewById<Button>(Resource.Id.buttonOk);
 
-            btnCancel.Click += Button1_Click;
-            btnOK.Click += Button2_Click;
+            btnCancel.Click += btnCancel_Click;
+            btnOK.Click += btnOK_Click;
 
  
             return view;
@@ -76,12 +76,12 @@ namespace MapRace
             eArgs = args;
         }
 
-        private void Button1_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             Dismiss();
         }
 
-        private void Button2_Click(object sender, EventArgs e)
+        private void btnOK_Click(object sender, EventArgs e)
         {
             if (rbYards.Checked) eArgs.Units = eUnits.YARDS;
             else if (rbFeet.Checked) eArgs.Units = eUnits.FEET;
