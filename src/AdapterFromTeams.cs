@@ -53,17 +53,17 @@ namespace MapRace
             }                        
 
             // Builds "1. Team: 3  Found: 2" then the finish line; rank is position plus one.
-            string ss = "";
-            ss = ss + (position+1).ToString() + ".";
-            ss = ss + " Team: " + mItems[position].TeamNo.ToString();
-            ss = ss + "  Found: " + mItems[position].NumFound;
-            ss = ss + "\nFinished: ";
+            string summary = "";
+            summary = summary + (position+1).ToString() + ".";
+            summary = summary + " Team: " + mItems[position].TeamNo.ToString();
+            summary = summary + "  Found: " + mItems[position].NumFound;
+            summary = summary + "\nFinished: ";
             // A team with nothing found shows an empty finish time. Under a day prints "01:05:09";
             // longer adds days, e.g. "2d 01:05:09", since hh only holds the hours part.
             if (mItems[position].NumFound > 0 && mItems[position].HowLong.Days < 1)
-                ss = ss + mItems[position].HowLong.ToString(@"hh\:mm\:ss");
+                summary = summary + mItems[position].HowLong.ToString(@"hh\:mm\:ss");
             else if(mItems[position].NumFound > 0)
-                ss = ss + mItems[position].HowLong.ToString(@"%d") + "d " + mItems[position].HowLong.ToString(@"hh\:mm\:ss");
+                summary = summary + mItems[position].HowLong.ToString(@"%d") + "d " + mItems[position].HowLong.ToString(@"hh\:mm\:ss");
 
             string names = "";
             for (int i = 0; i < mItems[position].Players.Count; i++)
@@ -80,7 +80,7 @@ namespace MapRace
             // The address item layout is reused here; its name field carries the summary and its
             // lat/lng field the player names.
             TextView tv = row.FindViewById<TextView>(Resource.Id.address_name);
-            tv.Text = ss;
+            tv.Text = summary;
             tv = row.FindViewById<TextView>(Resource.Id.address_latlng);
             tv.Text = names;
             return row;

@@ -39,9 +39,9 @@ namespace MapRace
             containerPermissions.PublicAccess = BlobContainerPublicAccessType.Off;
             await container.SetPermissionsAsync(containerPermissions);
 
-            CloudBlockBlob blockBlob2 = container.GetBlockBlobReference("data");
+            CloudBlockBlob blockBlob = container.GetBlockBlobReference("data");
             // Overwrites any earlier "data" blob in the same container.
-            await blockBlob2.UploadFromFileAsync(filepath);
+            await blockBlob.UploadFromFileAsync(filepath);
         }
 
         public static async Task DownloadFile(string bucket, string filepath)
@@ -50,10 +50,10 @@ namespace MapRace
             blobClient = storageAccount.CreateCloudBlobClient();
             container = blobClient.GetContainerReference(bucket);
 
-            CloudBlockBlob blockBlob2 = container.GetBlockBlobReference("data");            
+            CloudBlockBlob blockBlob = container.GetBlockBlobReference("data");            
             // FileMode.CreateNew throws if the local file already exists, so the caller must
             // delete it first.
-            await blockBlob2.DownloadToFileAsync(filepath, FileMode.CreateNew);
+            await blockBlob.DownloadToFileAsync(filepath, FileMode.CreateNew);
         }
 
         public static async Task DeleteContainer(string bucket)

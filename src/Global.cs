@@ -157,7 +157,7 @@ namespace MapRace
                 }
             }
         }
-        public static void UpdateMarkersFoundFomDB(List<int> dbMF, List<TeamInfo> Teams, int teamno)
+        public static void UpdateMarkersFoundFromDB(List<int> dbMF, List<TeamInfo> Teams, int teamno)
         {
             for (int i = 0; i < Teams.Count; i++)
             {
@@ -339,11 +339,11 @@ namespace MapRace
 
         public static List<TeamInfo> SortTeams(List<TeamInfo> teams)
         {
-            List<TeamInfo2> sorted = new List<TeamInfo2>();
+            List<TeamSortKey> sorted = new List<TeamSortKey>();
 
             for (int i = 0; i < teams.Count; i++)
             {
-                TeamInfo2 T = new TeamInfo2();
+                TeamSortKey T = new TeamSortKey();
                 T.TeamNo = teams[i].TeamNo;
                 T.NumFound = teams[i].NumFound;
                 T.HowLong = teams[i].HowLong;

@@ -161,7 +161,7 @@ namespace MapRace
 
 
         #endregion
-        #region Inititialization
+        #region Initialization
         // ================= INITIALIZATION =================================================================================================
         protected override void OnCreate(Bundle bundle)
         {
@@ -366,10 +366,10 @@ namespace MapRace
                 }
                 else
                 {
-                    var transaction2 = FragmentManager.BeginTransaction();
-                    dlgPlayer dialogA2 = new dlgPlayer();
-                    dialogA2.SetDialogArgs(mDlgArgs);
-                    dialogA2.Show(transaction2, "Player");
+                    var transaction = FragmentManager.BeginTransaction();
+                    dlgPlayer playerDialog = new dlgPlayer();
+                    playerDialog.SetDialogArgs(mDlgArgs);
+                    playerDialog.Show(transaction, "Player");
 
                     ShowAlert("No network connection. Ensure GPS and data are turned on");
                 }
@@ -882,10 +882,10 @@ namespace MapRace
 
                 player.Completion += (sender, args) =>
                 {
-                    var someDude = (MediaPlayer)sender;
-                    someDude.Release();
+                    var completedPlayer = (MediaPlayer)sender;
+                    completedPlayer.Release();
                     lock (activePlayers)
-                        activePlayers.Remove(someDude);
+                        activePlayers.Remove(completedPlayer);
                     player.Release();
                     lock (activePlayers)
                         activePlayers.Remove(player);
@@ -1196,7 +1196,7 @@ namespace MapRace
                         {
                             for (int t = 0; t < Teams.Count; t++)
                             {
-                                Global.UpdateMarkersFoundFomDB(dbrace.GetMarkersFound(Teams[t].TeamNo),
+                                Global.UpdateMarkersFoundFromDB(dbrace.GetMarkersFound(Teams[t].TeamNo),
                                     Teams, Teams[t].TeamNo);
                             }
                         }
@@ -1468,7 +1468,7 @@ namespace MapRace
             {
                 Accuracy = Accuracy.Fine
             };
-            Criteria criteriaForLocationService2 = new Criteria
+            Criteria coarseCriteriaForLocationService = new Criteria
             {
                 Accuracy = Accuracy.Coarse
             };
@@ -1479,7 +1479,7 @@ namespace MapRace
             // provider name disables updates in OnResume.
             if (acceptableLocationProviders.Count == 0)
             {
-                acceptableLocationProviders = mLocationManager.GetProviders(criteriaForLocationService2, true);
+                acceptableLocationProviders = mLocationManager.GetProviders(coarseCriteriaForLocationService, true);
             }
 
             if (acceptableLocationProviders.Count > 0)
@@ -1497,7 +1497,7 @@ namespace MapRace
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetTitle("Location Services Not Active");
                 alert.SetMessage("You will need to enable GPS & Location services for this app");
-                alert.SetPositiveButton("OK", (senderAlert, args2) =>
+                alert.SetPositiveButton("OK", (senderAlert, args) =>
                 {
                     Intent myIntent = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
                     StartActivity(myIntent);//Show Location Setting 
@@ -3069,7 +3069,7 @@ namespace MapRace
                 int closestIndex1, closestIndex2, closestIndex3;
                 closestIndex1 = closestIndex2 = closestIndex3 = -1;
                 double distance = 0;
-                double minDistance3 = Double.MaxValue;
+                double minDistance = Double.MaxValue;
 
                 // find the first
                 for (int i = 0; i < Markers.Count; i++)
@@ -3077,9 +3077,9 @@ namespace MapRace
                     if (Markers[i].M != null)
                     {
                         distance = GetDistance(mMeMarker.Position, Markers[i].M.Position);
-                        if (distance < minDistance3 && Markers[i].Type != eMarkerType.FOUND)
+                        if (distance < minDistance && Markers[i].Type != eMarkerType.FOUND)
                         {
-                            minDistance3 = distance;
+                            minDistance = distance;
                             closestIndex1 = i;
                         }
                     }
@@ -3087,30 +3087,30 @@ namespace MapRace
 
                 // find the second	
                 distance = 0;
-                minDistance3 = double.MaxValue;
+                minDistance = double.MaxValue;
                 for (int i = 0; i < Markers.Count; i++)
                     if (i != closestIndex1)
                         if (Markers[i].M != null)
                         {
                             distance = GetDistance(mMeMarker.Position, Markers[i].M.Position);
-                            if (distance < minDistance3 && Markers[i].Type != eMarkerType.FOUND)
+                            if (distance < minDistance && Markers[i].Type != eMarkerType.FOUND)
                             {
-                                minDistance3 = distance;
+                                minDistance = distance;
                                 closestIndex2 = i;
                             }
                         }
 
                 // find the third
                 distance = 0;
-                minDistance3 = double.MaxValue;
+                minDistance = double.MaxValue;
                 for (int i = 0; i < Markers.Count; i++)
                     if (i != closestIndex1 && i != closestIndex2)
                         if (Markers[i].M != null)
                         {
                             distance = GetDistance(mMeMarker.Position, Markers[i].M.Position);
-                            if (distance < minDistance3 && Markers[i].Type != eMarkerType.FOUND)
+                            if (distance < minDistance && Markers[i].Type != eMarkerType.FOUND)
                             {
-                                minDistance3 = distance;
+                                minDistance = distance;
                                 closestIndex3 = i;
                             }
                         }
@@ -3372,7 +3372,7 @@ namespace MapRace
         }
 
         #endregion
-        #region Distance Calculations
+        #region Status Text and Settings
 
         private string GetUnits()
         {

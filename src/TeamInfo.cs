@@ -46,7 +46,7 @@ namespace MapRace
         }
     }
 
-    public class TeamInfo2
+    public class TeamSortKey
     {
         public int TeamNo = 0;
         public int NumFound = 0;
