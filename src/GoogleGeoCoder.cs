@@ -22,19 +22,16 @@ namespace MapRace
         public static string result = "";
         public static LatLng position = null;
 
-        private static WebClient webclient;
-
         public static async Task GetJsonLatLng()
         {
             // a failed lookup leaves no earlier result behind
             position = null;
             addressFmt = "";
             // We're going to form a simple address-only request to GeoCode
-            string mUrl = url;
             string query = string.Format("address={0}", Uri.EscapeDataString(address ?? ""));
             string keyVal = string.Format("key={0}", key);
 
-            string data = await FnHttpRequest(mUrl + "?" + query + "&" + keyVal);
+            string data = await FnHttpRequest(url + "?" + query + "&" + keyVal);
 
             result = data;
             if (result != "Error")

@@ -40,10 +40,6 @@ namespace MapRace
     public class MainActivity : Activity, IOnMapReadyCallback, ILocationListener, MyDialogFragment.OnDialogDismissListener 
     {
         #region Declarations
-        // S3 stuff
-        private const string S3AccessKey = "YOUR_S3_ACCESS_KEY";
-        private const string S3SecretKey = "YOUR_S3_SECRET_KEY";
-
         // Database object
         DBPOI db = new DBPOI();
         DBRaceFile dbrace = new DBRaceFile();
@@ -58,9 +54,6 @@ namespace MapRace
         // this gets updated in LocationChanged()
         Location mCurrentLocation;
         // ======= 
-
-        // web client for geocoding requests
-        System.Net.WebClient webclient;
 
         // async timer stuff
         private static System.Timers.Timer timer = null;
@@ -1921,7 +1914,6 @@ namespace MapRace
         // tell the race player if he is too early
         private async Task<bool> DownloadRace(string racename, string passwd)
         {
-            S3 s3 = new S3(S3AccessKey, S3SecretKey);
             try
             {
                 await Azure.DownloadFile(Global.GetRaceName(racename, passwd), dbrace.PathToDatabase());
@@ -1934,7 +1926,6 @@ namespace MapRace
         }
         private async Task<bool> UploadRace()
         {
-            S3 s3 = new S3(S3AccessKey, S3SecretKey);
             try
             {
                 if(dbrace.DoesDataBaseExist())
@@ -1957,7 +1948,6 @@ namespace MapRace
 
         private async Task<bool> UploadRace(string racename, string passwd)
         {
-            S3 s3 = new S3(S3AccessKey, S3SecretKey);
             try
             {
                 if (dbrace.DoesDataBaseExist())
@@ -1980,7 +1970,6 @@ namespace MapRace
 
         private async Task<bool> DeleteRace(string racename, string passwd)
         {
-            S3 s3 = new S3(S3AccessKey, S3SecretKey);
             try
             {
                     await Azure.DeleteContainer(Global.GetRaceName(racename, passwd));
@@ -1997,7 +1986,6 @@ namespace MapRace
 
         private async Task<bool> CheckIfRaceExists(string racename, string passwd)
         {
-            S3 s3 = new S3(S3AccessKey, S3SecretKey);
             try
             {
                 return await Azure.DoesContainerExist(Global.GetRaceName(racename, passwd));

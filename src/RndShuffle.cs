@@ -44,9 +44,7 @@ namespace MapRace
         public static List<T> RandomPermutation<T>(this IList<T> sequence)
         {
  
-            T[] retArray = sequence as T[] ?? sequence.ToArray();
-            
-            var array = retArray;
+            T[] array = sequence as T[] ?? sequence.ToArray();
             T[] clone = new T[array.Length];
 
             int leftbound = 0;

@@ -136,14 +136,6 @@ namespace Java.IO
 
 namespace DataNuage.Aws
 {
-    // The app builds an S3 client it no longer uses (storage went to Azure); it does nothing.
-    public class S3
-    {
-        public S3(string accessKey, string secretKey) { }
-    }
-
-    public class S3Exception : Exception { }
-
     public class Resource
     {
         public class String
